@@ -1,0 +1,11 @@
+namespace NorraVo
+{
+    using System.Windows.Forms;
+
+    public class TabControl : System.Windows.Forms.TabControl
+    {
+        public TabControl() :
+            base()
+        { }
+    }
+}

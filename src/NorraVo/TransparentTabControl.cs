@@ -1,0 +1,6 @@
+namespace NorraVo
+{
+    class TransparentTabControl
+    {
+    }
+}
