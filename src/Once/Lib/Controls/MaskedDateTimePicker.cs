@@ -128,8 +128,10 @@ namespace Once.Lib.Controls
             }
             pnl.BringToFront();
             pnl.Visible = true;
-            // With no date set, value is DateTime.MinValue.
-            dtp.SelectionStart = this.value;
+            // With no date set, value is DateTime.MinValue, which MonthCalendar rejects, so the
+            // calendar then keeps its own date.
+            if (this.value != DateTime.MinValue)
+                dtp.SelectionStart = this.value;
             dtp.DateSelected += dtp_DateSelected;
         }
         private void AsignarKillGotFocusAControlesParaEliminarElCalendario(Control c)
