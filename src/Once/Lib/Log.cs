@@ -163,8 +163,9 @@ namespace Once.Lib
 
             foreach (DataGridViewRow r in grd.SelectedRows)
             {
-                // Removing a row of a bound grid also removes it from the DataTable behind it.
-                grd.Rows.Remove(r);
+                // The row is deleted in the DataTable behind the grid, which takes it off the grid
+                // too; Mono's grid, unlike .NET's, leaves the table as it is on Rows.Remove.
+                ((DataRowView)r.DataBoundItem).Delete();
             }
             DataTable dtb = (DataTable)grd.DataSource;
 
