@@ -17,6 +17,14 @@ namespace Once.Lib.Tests
             return panel.TooStripMenu.Items[name];
         }
 
+        private static RichTextBoxPanel Editor(Form form)
+        {
+            RichTextBoxPanel panel = new RichTextBoxPanel(400, 300, "editor");
+            form.Controls.Add(panel);
+            form.Show();
+            return panel;
+        }
+
         private static void Click(RichTextBoxPanel panel, string name)
         {
             Boton(panel, name).PerformClick();
@@ -27,9 +35,7 @@ namespace Once.Lib.Tests
         {
             using (Form form = new Form())
             {
-                RichTextBoxPanel panel = new RichTextBoxPanel(400, 300, "editor");
-                form.Controls.Add(panel);
-                form.Show();
+                RichTextBoxPanel panel = Editor(form);
                 RichTextBoxPrintCtrl rtf = panel.RtfControl;
                 panel.Text = "hola mundo";
 
@@ -128,9 +134,7 @@ namespace Once.Lib.Tests
         {
             using (Form form = new Form())
             {
-                RichTextBoxPanel panel = new RichTextBoxPanel(400, 300, "editor");
-                form.Controls.Add(panel);
-                form.Show();
+                RichTextBoxPanel panel = Editor(form);
                 panel.Text = "hola";
 
                 Form dialog = Util.Modal(() => Click(panel, "toolImprimir"), d => Boton(d, "OK").PerformClick());
