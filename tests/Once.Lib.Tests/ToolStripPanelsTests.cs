@@ -48,17 +48,19 @@ namespace Once.Lib.Tests
             ToolStripFontPanel item = new ToolStripFontPanel();
             using (Form form = Barra(item))
             {
-                item.Font = new Font("DejaVu Sans", 14);
                 ComboBox[] listas = item.EditingControl.Controls.OfType<ComboBox>().ToArray();
-                Assert.Equal("DejaVu Sans", listas[0].Text);
+                Assert.Equal(item.Font.FontFamily.Name, listas[0].Text);
+                Assert.Equal(item.Font.SizeInPoints.ToString(), listas[1].Text);
+
+                item.Font = new Font("DejaVu Serif", 14, FontStyle.Italic);
+                Assert.Equal(new Font("DejaVu Serif", 14, FontStyle.Italic), item.Font);
+                Assert.Equal("DejaVu Serif", listas[0].Text);
                 Assert.Equal("14", listas[1].Text);
 
                 listas[1].SelectedItem = 20f;
-                Assert.Equal(20, item.Font.Size);
-                Assert.Equal("DejaVu Sans", item.Font.FontFamily.Name);
-                listas[0].SelectedItem = "DejaVu Serif";
-                Assert.Equal("DejaVu Serif", item.Font.FontFamily.Name);
-                Assert.Equal(20, item.Font.Size);
+                Assert.Equal(new Font("DejaVu Serif", 20), item.Font);
+                listas[0].SelectedItem = "DejaVu Sans";
+                Assert.Equal(new Font("DejaVu Sans", 20), item.Font);
             }
         }
     }

@@ -14,6 +14,7 @@ namespace Once.Lib.Controls
 
         private ComboBox cmbFamilia = new ComboBox();
         private ComboBox cmbTamano = new ComboBox();
+        private bool mostrando;
 
         public FontPanel()
             : base()
@@ -44,26 +45,25 @@ namespace Once.Lib.Controls
             cmbTamano.SelectedIndexChanged += new EventHandler(Listas_SelectedIndexChanged);
         }
 
-        public override Font Font
+        /// <summary>Shows the font that is set, or taken from the parent, without changing it.</summary>
+        protected override void OnFontChanged(EventArgs e)
         {
-            get { return base.Font; }
-            set
-            {
-                base.Font = value;
-                MostrarFuente();
-            }
+            base.OnFontChanged(e);
+            MostrarFuente();
         }
 
         private void MostrarFuente()
         {
+            mostrando = true;
             cmbFamilia.SelectedItem = base.Font.FontFamily.Name;
             cmbTamano.Text = base.Font.SizeInPoints.ToString();
+            mostrando = false;
         }
 
         private void Listas_SelectedIndexChanged(object sender, EventArgs e)
         {
             float tamano;
-            if (cmbFamilia.SelectedItem != null && float.TryParse(cmbTamano.Text, out tamano))
+            if (!mostrando && cmbFamilia.SelectedItem != null && float.TryParse(cmbTamano.Text, out tamano))
             {
                 this.Font = new Font(cmbFamilia.SelectedItem.ToString(), tamano);
             }
