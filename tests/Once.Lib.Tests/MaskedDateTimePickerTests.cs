@@ -32,9 +32,18 @@ namespace Once.Lib.Tests
                     Util.Raise(picker, "OnGotFocus", EventArgs.Empty);
                     Util.Raise(picker, "OnKeyDown", new KeyEventArgs(Keys.Up));
                     Assert.Equal("12/12/2026", picker.Text);
+                    Assert.Equal(date.AddDays(-1), picker.Value);
                     Util.Raise(picker, "OnKeyDown", new KeyEventArgs(Keys.Down));
                     Util.Raise(picker, "OnKeyDown", new KeyEventArgs(Keys.Down));
                     Assert.Equal("14/12/2026", picker.Text);
+                    Assert.Equal(date.AddDays(1), picker.Value);
+
+                    // Typed text and the today fill-in of an empty box set Value too.
+                    picker.Text = "20/12/2026";
+                    Assert.Equal(new DateTime(2026, 12, 20), picker.Value);
+                    picker.Value = DateTime.MinValue;
+                    Util.Raise(picker, "OnKeyDown", new KeyEventArgs(Keys.Down));
+                    Assert.Equal(DateTime.Today, picker.Value);
                 }
             });
         }

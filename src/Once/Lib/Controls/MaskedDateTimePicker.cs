@@ -79,6 +79,21 @@ namespace Once.Lib.Controls
 
             this.GotFocus += new EventHandler(MaskedDateTimePicker_GotFocus);
             this.KeyDown += new KeyEventHandler(MaskedDateTimePicker_KeyDown);
+            this.TextChanged += new EventHandler(MaskedDateTimePicker_TextChanged);
+        }
+
+        /// <summary>
+        /// Typing, the arrow keys and the today fill-in change only Text, so Value follows it here:
+        /// the date shown (a Value set on that same day keeps its time), or MinValue when the box
+        /// shows no whole date.
+        /// </summary>
+        private void MaskedDateTimePicker_TextChanged(object sender, EventArgs e)
+        {
+            DateTime d;
+            if (!DateTime.TryParseExact(this.Text, convertFormat, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.None, out d))
+                value = DateTime.MinValue;
+            else if (d != value.Date)
+                value = d;
         }
 
         private void MaskedDateTimePicker_GotFocus(object sender, EventArgs e)
@@ -87,9 +102,12 @@ namespace Once.Lib.Controls
             if (containerForm == null) containerForm = ((Control)sender).FindForm();
             
             // Each focus builds a fresh calendar, so any earlier panel is taken off the form
-            // first.
+            // and disposed first.
             if (pnl != null)
+            {
                 containerForm.Controls.Remove(pnl);
+                pnl.Dispose();
+            }
 
             pnl = new AntiFlickPanel();
             dtp = new MonthCalendar();
@@ -109,6 +127,8 @@ namespace Once.Lib.Controls
             pnl.Controls.Add(dtp);
 
             containerForm.Controls.Add(pnl);
+            // Removed first, so that repeated focuses leave the form with one handler.
+            containerForm.VisibleChanged -= new EventHandler(killDtp_GotFocus);
             containerForm.VisibleChanged += new EventHandler(killDtp_GotFocus);
             // Focusing any other leaf input control on the form removes the calendar; the list
             // keeps each control from getting the handler twice.
@@ -164,6 +184,7 @@ namespace Once.Lib.Controls
                if (pnl != null)
                 {
                     containerForm.Controls.Remove(pnl);
+                    pnl.Dispose();
                     pnl = null;
                 }
         }
@@ -171,10 +192,10 @@ namespace Once.Lib.Controls
         private void MaskedDateTimePicker_KeyDown(object sender, KeyEventArgs e)
         {
             if (this.ReadOnly) return;
-            // An empty mask holds only blanks and separators, e.g. "  /  /" followed by blank year
-            // positions; an arrow key then fills in today.
+            // An empty mask holds only blanks and separators, e.g. "  /  /" or, year first,
+            // "    /  /"; an arrow key then fills in today.
             if (e.KeyCode == Keys.Down || e.KeyCode == Keys.Up)
-                if (this.Text == "  " + separador + "  " + separador ) { this.Text = DateTime.Now.ToString(convertFormat); dtp.SelectionStart = DateTime.Now; e.Handled = true; return; }
+                if (this.Text.Replace(separador, "").Trim() == "") { this.Text = DateTime.Now.ToString(convertFormat); dtp.SelectionStart = DateTime.Now; e.Handled = true; return; }
 
             // Up steps back one day and Down steps forward, the reverse of a spin box; Handled
             // stops the caret moving.
