@@ -72,11 +72,15 @@ namespace Once.Lib.Tests
                 Assert.Equal("hola mundohola", panel.Text);
 
                 string dir = Guid.NewGuid().ToString() + "\\";
-                panel.GuardarRTF(dir, "nota.rtf");
+                Assert.True(panel.GuardarRTF(dir, "nota.rtf"));
                 RichTextBox leido = new RichTextBox();
                 leido.LoadFile(Path.Combine(Application.StartupPath, dir.TrimEnd('\\'), "nota.rtf"));
                 // Mono's editor loads the file's last paragraph mark as a line break.
                 Assert.Equal(panel.Text, leido.Text.TrimEnd('\n'));
+                // A file name that a folder already has cannot be saved: the box tells so.
+                bool guardado = true;
+                Util.Answer(() => guardado = panel.GuardarRTF("", dir), DialogResult.OK);
+                Assert.False(guardado);
                 Directory.Delete(Path.Combine(Application.StartupPath, dir.TrimEnd('\\')), true);
             }
         }

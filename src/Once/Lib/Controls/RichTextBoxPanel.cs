@@ -121,7 +121,7 @@ namespace Once.Lib.Controls
             }
         }
 
-        private bool showCopyCutPaste = false;
+        private bool showCopyCutPaste = true;
 
         public bool ShowCopyCutPaste
         {
@@ -455,10 +455,10 @@ namespace Once.Lib.Controls
         /// <summary>
         /// The path is a plain concatenation of AppPath(), directorio and nombreArchivo, so the
         /// caller supplies the separators. For example, "notas\\" and "a.rtf" give
-        /// AppPath()+"notas\\a.rtf". The directory is created if absent. Any exception is
-        /// swallowed, and a failed save gives no sign to the caller.
+        /// AppPath()+"notas\\a.rtf". The directory is created if absent. A failed save shows the
+        /// critical-warning box with the reason and returns false.
         /// </summary>
-        public void GuardarRTF(string directorio, string nombreArchivo)
+        public bool GuardarRTF(string directorio, string nombreArchivo)
         {
             try
             {
@@ -468,8 +468,13 @@ namespace Once.Lib.Controls
                     System.IO.Directory.CreateDirectory(direccion);
                 }
                 rtfControl.SaveFile(direccion + nombreArchivo);
+                return true;
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                DisplayMessages.AvisoCritico(ex.Message);
+                return false;
+            }
         }
 
         /// <summary>
@@ -536,6 +541,7 @@ namespace Once.Lib.Controls
                             // markup in the file shows up as literal text.
                             rtfControl.LoadFile(openFileDialog1.FileName, System.Windows.Forms.RichTextBoxStreamType.PlainText);
                         }
+                        openFileDialog1.Dispose();
                     }
                     else if (btn.Name == "toolAbrirEnProcesador")
                     {
@@ -638,6 +644,7 @@ namespace Once.Lib.Controls
                             rtfControl.SelectionColor = fuente.Color;
                             rtfControl.SelectionFont = fuente.Font;
                         }
+                        fuente.Dispose();
                     }
                     else if (btn.Name == "toolColor")
                     {
@@ -646,6 +653,7 @@ namespace Once.Lib.Controls
                         {
                             rtfControl.SelectionColor = micolor.Color;
                         }
+                        micolor.Dispose();
                     }
                 }
             }
@@ -666,14 +674,10 @@ namespace Once.Lib.Controls
                     toolItalic.Checked = rtfControl.SelectionFont.Italic;
                     toolUnderline.Checked = rtfControl.SelectionFont.Underline;
                 }
-                // Only the button for the current alignment is set here. Clearing the other two
-                // happens in Botones_Click.
-                if (rtfControl.SelectionAlignment == HorizontalAlignment.Left)
-                { toolLeft.Checked = true; }
-                else if (rtfControl.SelectionAlignment == HorizontalAlignment.Center)
-                { toolCenter.Checked = true; }
-                else if (rtfControl.SelectionAlignment == HorizontalAlignment.Right)
-                { toolRight.Checked = true; }
+                // Only the button for the current alignment is checked; the other two are cleared.
+                toolLeft.Checked = rtfControl.SelectionAlignment == HorizontalAlignment.Left;
+                toolCenter.Checked = rtfControl.SelectionAlignment == HorizontalAlignment.Center;
+                toolRight.Checked = rtfControl.SelectionAlignment == HorizontalAlignment.Right;
             }
             catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
