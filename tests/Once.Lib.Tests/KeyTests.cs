@@ -85,12 +85,15 @@ namespace Once.Lib.Tests
             Button derecha = new Button { Location = new Point(150, 10) };
             Button izquierda = new Button { Location = new Point(10, 10) };
             Panel interior = new Panel { Location = new Point(100, 200), Size = new Size(100, 80) };
+            Button fuera = new Button { Location = new Point(10, 400) };
             TextBox b = new TextBox { Location = new Point(50, 0) };
             TextBox a = new TextBox { Location = new Point(0, 0) };
             interior.Controls.AddRange(new Control[] { b, a });
-            panel.Controls.AddRange(new Control[] { abajo, interior, derecha, izquierda });
+            panel.Controls.AddRange(new Control[] { fuera, abajo, interior, derecha, izquierda });
             Key.SetTabOrderI(panel);
             Assert.True(izquierda.TabIndex < derecha.TabIndex && derecha.TabIndex < abajo.TabIndex && abajo.TabIndex < interior.TabIndex);
+            // A control below the panel's display area comes last.
+            Assert.True(interior.TabIndex < fuera.TabIndex);
             Assert.True(a.TabIndex < b.TabIndex);
         }
 

@@ -327,8 +327,8 @@ namespace Once.Lib
             bool todoCheck;                                                                                         //Nos servirá para salir del bucle DO
             do
             {
-                minWidth = ctr.DisplayRectangle.Width + 1;                                                          //Inicializamos los valores a buscar
-                minHeight = ctr.DisplayRectangle.Height + 1;
+                minWidth = int.MaxValue;                                                                            //Inicializamos los valores a buscar, también fuera del área visible
+                minHeight = int.MaxValue;
                 todoCheck = false;
 
                 for (Pos = 0; Pos <= ctr.Controls.Count - 1; Pos++)                                                 //Primero buscamos la posición más arriba
