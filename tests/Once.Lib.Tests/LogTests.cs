@@ -48,6 +48,13 @@ namespace Once.Lib.Tests
             borrar.PerformClick();
             Assert.False(File.Exists(dir + "errors.xml"));
             form.Close();
+
+            // An empty log opens too, and its button has nothing to delete.
+            Log.ShowLog(Log.LogType.errors);
+            form = Application.OpenForms.Cast<Form>().Last();
+            Assert.Equal(0, ((DataGridView)form.Controls["grd"]).Rows.Count);
+            form.Controls.OfType<Button>().Single().PerformClick();
+            form.Close();
         }
 
         [Fact]

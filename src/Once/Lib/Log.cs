@@ -109,6 +109,9 @@ namespace Once.Lib
 
         public static void ShowLog(LogType logType)
         {
+            // A log that was never written, or was emptied and deleted, opens empty.
+            CreateLogFiles();
+
             Form frm = new Form();
             frm.Size = new Size(792, 490);
             frm.StartPosition = FormStartPosition.CenterScreen;
@@ -138,9 +141,11 @@ namespace Once.Lib
             }
 
             // The DataSet is named after the log type, and b1_Click uses that name to rebuild the
-            // file name. ReadXml creates one table for each repeated element, Error or SqlCommand.
+            // file name. ReadXml creates one table for each repeated element, Error or SqlCommand;
+            // a log with no entries gets an empty table, so the grid and b1_Click have one.
             DataSet ds = new DataSet(logType.ToString());
             ds.ReadXml(dir + logType.ToString() + ".xml");
+            if (ds.Tables[tableName] == null) ds.Tables.Add(tableName);
             grd.DataSource = ds.Tables[tableName];
             frm.Controls.Add(grd);
 
