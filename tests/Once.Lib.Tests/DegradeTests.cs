@@ -53,6 +53,8 @@ namespace Once.Lib.Tests
 
             Bitmap nada = Pintar((c, g) => Degrade.SetDegrade(c, Color.Black, Color.White, Degrade.DegradeTypes.None, g));
             Assert.Equal(Color.Green.ToArgb(), nada.GetPixel(50, 30).ToArgb());
+            Bitmap sinAncho = Pintar((c, g) => { c.Width = 0; Degrade.SetDegrade(c, Color.Black, Color.White, Degrade.DegradeTypes.Vertical, g); });
+            Assert.Equal(Color.Green.ToArgb(), sinAncho.GetPixel(0, 30).ToArgb());
         }
     }
 }

@@ -58,8 +58,9 @@ namespace Once.Lib
         /// <param name="controlGraphics">La propiedad Graphics del control al que se aplica el degradé</param>
         public static void SetDegrade(System.Windows.Forms.Control control, Color from, Color to, DegradeTypes degradeType, System.Drawing.Graphics controlGraphics)
         {
-            // A zero height returns before any brush is built.
-            if (control.Height == 0)
+            // A zero size would give the brush equal start and end points, which the gradient
+            // brush rejects. So nothing is painted in that case.
+            if (control.Height == 0 || control.Width == 0)
             {
                 return;
             }
@@ -74,6 +75,7 @@ namespace Once.Lib
                     // which gives horizontal bands.
                     LinearGradientBrush backBrushH = new LinearGradientBrush(new Point(0, 0), new Point(0, control.Height), from, to);
                     controlGraphics.FillRectangle(backBrushH, 0, 0, control.Width, control.Height);
+                    backBrushH.Dispose();
                     break;
                 
                 case DegradeTypes.Vertical:
@@ -81,6 +83,7 @@ namespace Once.Lib
                     // both points share it.
                     LinearGradientBrush backBrush = new LinearGradientBrush(new Point(0, 10), new Point(control.Width, 10), from, to);
                     controlGraphics.FillRectangle(backBrush, 0, 0, control.Width, control.Height);
+                    backBrush.Dispose();
                     break;
                 
                 case DegradeTypes.Center:
@@ -90,8 +93,10 @@ namespace Once.Lib
                     // 101, so it reaches 202 and is cut off at the control's edge.
                     LinearGradientBrush backBrushC = new LinearGradientBrush(new Point(0, 0), new Point((control.Width / 2) + 1, 0), from, to);
                     controlGraphics.FillRectangle(backBrushC, 0, 0, (control.Width / 2) + 1, control.Height);                   
+                    backBrushC.Dispose();
                     LinearGradientBrush backBrushC2 = new LinearGradientBrush(new Point(control.Width /2 , 0), new Point(control.Width, 0), to, from);
                     controlGraphics.FillRectangle(backBrushC2, (control.Width / 2) + 1, 0, (control.Width / 2) + 1, control.Height);
+                    backBrushC2.Dispose();
                     break;
             }
         }
@@ -121,18 +126,22 @@ namespace Once.Lib
                     // from the Degrade instance.
                     LinearGradientBrush backBrushH = new LinearGradientBrush(new Point(0, 0), new Point(0, control.Height), degrade.from, degrade.to); 
                     controlGraphics.FillRectangle(backBrushH, 0, 0, control.Width, control.Height);
+                    backBrushH.Dispose();
                     break;
                 
                 case DegradeTypes.Vertical:
                     LinearGradientBrush backBrush = new LinearGradientBrush(new Point(0, 10), new Point(control.Width, 10), degrade.from, degrade.to);
                     controlGraphics.FillRectangle(backBrush, 0, 0, control.Width, control.Height);                    
+                    backBrush.Dispose();
                     break;
                 
                 case DegradeTypes.Center:
                     LinearGradientBrush backBrushC2 = new LinearGradientBrush(new Point(0, 0), new Point((control.Width / 2) + 1, 0), degrade.from, degrade.to);
                     controlGraphics.FillRectangle(backBrushC2, 0, 0, (control.Width / 2) + 1, control.Height);
+                    backBrushC2.Dispose();
                     LinearGradientBrush backBrushC = new LinearGradientBrush(new Point(control.Width / 2, 0), new Point(control.Width, 0), degrade.to, degrade.from);
                     controlGraphics.FillRectangle(backBrushC, (control.Width / 2) + 1, 0, (control.Width / 2) + 1, control.Height);
+                    backBrushC.Dispose();
                     break;
             }
         }
