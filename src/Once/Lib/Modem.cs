@@ -20,6 +20,11 @@ namespace Once.Lib
                 Handshake = Handshake.RequestToSend
             };
 
+            // The open port is kept in ComPort, so it stays open after the constructor returns; a
+            // new Modem first closes the port that an earlier one opened.
+            if (ComPort != null) ComPort.Close();
+            ComPort = comPort;
+
             // The handler is attached before Open so that nothing the modem sends right after the
             // port opens arrives without a listener.
             comPort.DataReceived += OnSerialDataReceived;
