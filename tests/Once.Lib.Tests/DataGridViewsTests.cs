@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,7 +26,10 @@ namespace Once.Lib.Tests
             using (Form form = new Form())
             {
                 DataGridView grd = Grilla(form);
+                // Searches that miss pass the empty row for new entries.
+                grd.AllowUserToAddRows = true;
                 Assert.Equal(1, DataGridViews.Find(grd, 1, "Luis"));
+                Assert.Equal(-1, DataGridViews.Find(grd, 1, "Pedro"));
                 Assert.Equal(2, DataGridViews.Find(grd, "Codigo", "3"));
                 Assert.Equal(-1, DataGridViews.Find(grd, "Nombre", "luis"));
                 Assert.Equal(1, DataGridViews.FindCaseInvariant(grd, "Nombre", "LUIS"));
@@ -67,6 +72,13 @@ namespace Once.Lib.Tests
             grd.Rows.Add(null, " ");
             Assert.False(DataGridViews.IsEmptyRow(grd.Rows[2]));
             Assert.False(DataGridViews.EsGrillaVacia(grd));
+
+            // A database null in a bound checkbox column is no check.
+            DataTable tabla = new DataTable();
+            tabla.Columns.Add("Activo", typeof(bool));
+            tabla.Rows.Add(DBNull.Value);
+            DataGridView enlazada = new DataGridView { AllowUserToAddRows = false, BindingContext = new BindingContext(), DataSource = tabla };
+            Assert.True(DataGridViews.IsEmptyRow(enlazada.Rows[0]));
         }
     }
 }

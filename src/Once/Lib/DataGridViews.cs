@@ -13,11 +13,11 @@ namespace Once.Lib
         /// <returns></returns>
         public static int Find(DataGridView grd, int columnIndex, string searchFor)
         {
-            // Every searched cell must have a non-null Value, or ToString throws. The match is
+            // A cell with no Value, such as that of the new row, matches nothing. The match is
             // exact and case-sensitive, the first row wins, and -1 means not found.
             for (int count = 0; count < grd.Rows.Count; count++)
             {
-                if (grd.Rows[count].Cells[columnIndex].Value.ToString() == searchFor.ToString())
+                if (grd.Rows[count].Cells[columnIndex].Value != null && grd.Rows[count].Cells[columnIndex].Value.ToString() == searchFor.ToString())
                 {
                     return count;
                 }
@@ -38,7 +38,7 @@ namespace Once.Lib
             // throws.
             for (int count = 0; count < grd.Rows.Count; count++)
             {
-                if (grd.Rows[count].Cells[columnName].Value.ToString() == searchFor.ToString())
+                if (grd.Rows[count].Cells[columnName].Value != null && grd.Rows[count].Cells[columnName].Value.ToString() == searchFor.ToString())
                 {
                     return count;
                 }
@@ -59,7 +59,7 @@ namespace Once.Lib
             {
                 // ToLower uses the current culture, so the result can differ between machines with
                 // different cultures.
-                if (grd.Rows[count].Cells[columnName].Value.ToString().ToLower() == searchFor.ToString().ToLower())
+                if (grd.Rows[count].Cells[columnName].Value != null && grd.Rows[count].Cells[columnName].Value.ToString().ToLower() == searchFor.ToString().ToLower())
                 {
                     return count;
                 }
@@ -122,9 +122,10 @@ namespace Once.Lib
             {
                 if (cell is DataGridViewCheckBoxCell)
                 {
-                    // A checkbox cell counts as filled only when its value parses as true. Text
-                    // that is neither True nor False makes bool.Parse throw.
-                    if (cell.Value != null && bool.Parse(cell.Value.ToString()))
+                    // A checkbox cell counts as filled only when its value parses as true; null and a
+                    // database null count as unchecked. Text that is neither True nor False makes
+                    // bool.Parse throw.
+                    if (cell.Value != null && cell.Value != System.DBNull.Value && bool.Parse(cell.Value.ToString()))
                         return false; //si aunque sea una celda es true, retorna false
                 }
                 else
