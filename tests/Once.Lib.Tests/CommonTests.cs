@@ -25,6 +25,7 @@ namespace Once.Lib.Tests
             Assert.False(Common.IsDate("mañana"));
             Assert.True(Common.IsEmail(" ana@correo.es "));
             Assert.False(Common.IsEmail("ana@correo"));
+            Assert.False(Common.IsEmail("escriba a ana@correo.es"));
             Assert.True(Common.IsCommaSeparatedEmailList("ana@correo.es, luis@correo.com"));
             Assert.False(Common.IsCommaSeparatedEmailList("ana@correo.es,luis"));
             Assert.True(Common.HaySeparadorDecimal("1,5"));
@@ -36,15 +37,17 @@ namespace Once.Lib.Tests
         [Fact]
         public void InputBoxReturnsTheTypedText()
         {
-            string value = "antes";
+            string value = "antes", title = null, prompt = null;
             DialogResult result = DialogResult.None;
-            Form box = Util.Modal(() => result = Common.InputBox("Título", "Escriba su nombre", ref value), f =>
+            Util.Modal(() => result = Common.InputBox("Título", "Escriba su nombre", ref value), f =>
             {
+                title = f.Text;
+                prompt = f.Controls.OfType<Label>().Single().Text;
                 f.Controls.OfType<TextBox>().Single().Text = "Ana";
                 ((Button)f.AcceptButton).PerformClick();
             });
-            Assert.Equal("Título", box.Text);
-            Assert.Equal("Escriba su nombre", box.Controls.OfType<Label>().Single().Text);
+            Assert.Equal("Título", title);
+            Assert.Equal("Escriba su nombre", prompt);
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal("Ana", value);
         }

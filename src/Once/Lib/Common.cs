@@ -106,6 +106,7 @@ namespace Once.Lib
 
             DialogResult dialogResult = form.ShowDialog();
             value = textBox.Text;
+            form.Dispose();
             return dialogResult;
         }
 
@@ -149,7 +150,7 @@ namespace Once.Lib
         public static bool IsEmail(string email)
         {
             email = email.Trim();
-            if (Regex.IsMatch(email, @"[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?\.)+[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?"))
+            if (Regex.IsMatch(email, @"^[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[A-Za-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?\.)+[A-Za-z0-9](?:[A-Za-z0-9-]*[A-Za-z0-9])?$"))
             {
                 return true;
             }
@@ -177,8 +178,10 @@ namespace Once.Lib
         /// </summary>
         public static bool BuscarEnListaString(List<string> lista, string item)
         {
-            lista.Sort();
-            if (lista.BinarySearch(item, StringComparer.InvariantCultureIgnoreCase) >= 0)
+            // A sorted copy, in the order of the search's comparer, leaves the caller's list as it is.
+            List<string> ordenada = new List<string>(lista);
+            ordenada.Sort(StringComparer.InvariantCultureIgnoreCase);
+            if (ordenada.BinarySearch(item, StringComparer.InvariantCultureIgnoreCase) >= 0)
             {
                 return true;
             }
@@ -629,9 +632,11 @@ namespace Once.Lib
             {
                 //Load image filename
                 Bitmap loBMP;
+                // The image is copied, so it does not need the stream, which is closed here.
                 using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(lcFilename)))
+                using (System.Drawing.Image imagen = System.Drawing.Image.FromStream(ms))
                 {
-                    loBMP = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(ms);
+                    loBMP = new System.Drawing.Bitmap(imagen);
                 }
                 return CreateThumbnail(loBMP, lnWidth, lnHeight);
             }
@@ -661,6 +666,7 @@ namespace Once.Lib
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 g.FillRectangle(Brushes.White, 0, 0, lnWidth, lnHeight);
                 g.DrawImage(loBMP, 0, 0, lnWidth, lnHeight);
+                g.Dispose();
                 loBMP.Dispose();
             }
             catch 
@@ -695,16 +701,25 @@ namespace Once.Lib
             g.SetClip(gp);
 
             g.DrawImage(srcImage, 0, 0);
+            g.Dispose();
+            gp.Dispose();
             return dstImage;
         }
 
         public static Image CropImageToCircle2(string sourceFile, int circleDiameter)
         {
-            TextureBrush brush = new TextureBrush(new Bitmap(Image.FromFile(sourceFile)));
+            // The file is closed as soon as it is read, so it is not left locked.
+            Image archivo = Image.FromFile(sourceFile);
+            Bitmap imagen = new Bitmap(archivo);
+            archivo.Dispose();
+            TextureBrush brush = new TextureBrush(imagen);
             Bitmap bitmapOut = new Bitmap(circleDiameter, circleDiameter);
             Graphics g = Graphics.FromImage(bitmapOut);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.FillEllipse(brush, 0, 0, circleDiameter, circleDiameter);
+            g.Dispose();
+            brush.Dispose();
+            imagen.Dispose();
             return bitmapOut;
         }
 
@@ -715,6 +730,8 @@ namespace Once.Lib
             Graphics g = Graphics.FromImage(bitmapOut);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.FillEllipse(brush, 0, 0, circleDiameter, circleDiameter);
+            g.Dispose();
+            brush.Dispose();
             return bitmapOut;
         }
 
