@@ -74,7 +74,6 @@ namespace Once.Lib
         {
             // Get the subdirectories for the specified directory.
             DirectoryInfo dir = new DirectoryInfo(sourceDirName);
-            DirectoryInfo[] dirs = dir.GetDirectories();
 
             if (!dir.Exists)
             {
@@ -82,6 +81,7 @@ namespace Once.Lib
                     "Source directory does not exist or could not be found: "
                     + sourceDirName);
             }
+            DirectoryInfo[] dirs = dir.GetDirectories();
 
             // If the destination directory doesn't exist, create it. 
             if (!Directory.Exists(destDirName))
