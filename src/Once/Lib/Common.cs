@@ -178,10 +178,8 @@ namespace Once.Lib
         /// </summary>
         public static bool BuscarEnListaString(List<string> lista, string item)
         {
-            // A sorted copy, in the order of the search's comparer, leaves the caller's list as it is.
-            List<string> ordenada = new List<string>(lista);
-            ordenada.Sort(StringComparer.InvariantCultureIgnoreCase);
-            if (ordenada.BinarySearch(item, StringComparer.InvariantCultureIgnoreCase) >= 0)
+            // One pass with the case-insensitive comparer; the caller's list keeps its order.
+            if (lista.Exists(s => StringComparer.InvariantCultureIgnoreCase.Equals(s, item)))
             {
                 return true;
             }
