@@ -234,7 +234,7 @@ namespace Once.Lib
             if (e.KeyCode == Keys.Escape)
             {
                 e.Handled = true;
-                ((Form)((Control)sender).FindForm()).Close();
+                ((Control)sender).FindForm().Close();
             }
         }
 
@@ -337,7 +337,6 @@ namespace Once.Lib
                     {
                         activeControl = ctr.Controls[Pos];
 
-                        activeControl.GetType().GetProperty("Location");
                         if (activeControl.Location.Y < minHeight)
                         {
                             minHeight = activeControl.Location.Y;
@@ -351,7 +350,6 @@ namespace Once.Lib
                     {
                         activeControl = ctr.Controls[Pos];
 
-                        activeControl.GetType().GetProperty("Location");
                         if (activeControl.Location.Y == minHeight)
                         {                                                                                           // Si él está más a la izquierda nos lo quedamos (junto posicion)
                             if (activeControl.Location.X < minWidth)
