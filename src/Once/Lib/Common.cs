@@ -296,7 +296,7 @@ namespace Once.Lib
 
             System.Drawing.Point pTmp = new System.Drawing.Point(src.Width / 2 - tgt.Width / 2 + src.Left, src.Height / 2 - tgt.Height / 2 + src.Top);
             
-            Form frm = (Form)Application.OpenForms[tgt.Name];
+            Form frm = Application.OpenForms[tgt.Name];
             if (frm != null)
             {
                 foreach (Form f in Application.OpenForms)

@@ -201,7 +201,7 @@ namespace Once.Lib.Controls
             // stops the caret moving.
             if (e.KeyCode == Keys.Up && Common.IsDate(this.Text))
             {
-                DateTime d = DateTime.ParseExact(this.Text.ToString(), convertFormat, CultureInfo.CurrentCulture.DateTimeFormat);
+                DateTime d = DateTime.ParseExact(this.Text, convertFormat, CultureInfo.CurrentCulture.DateTimeFormat);
                 d = d.AddDays(-1);
                 this.Text = d.ToString(convertFormat);
                 dtp.SelectionStart = d;
@@ -209,7 +209,7 @@ namespace Once.Lib.Controls
             }
             if (e.KeyCode == Keys.Down && Common.IsDate(this.Text))
             {
-                DateTime d = DateTime.ParseExact(this.Text.ToString(), convertFormat, CultureInfo.CurrentCulture.DateTimeFormat);
+                DateTime d = DateTime.ParseExact(this.Text, convertFormat, CultureInfo.CurrentCulture.DateTimeFormat);
                 d = d.AddDays(1);
                 this.Text = d.ToString(convertFormat);
                 dtp.SelectionStart = d;
